@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class RessetingRotation : MonoBehaviour {
+
+	public GameObject ButtonForResseting;
+	GameObject Car;
+
+	void Start () {
+		Car = GameObject.FindWithTag ("Car");
+	}
+
+	bool one;
+
+	public void Resetting()
+	{
+		if (Main.LastSavePos == GameObject.Find ("start-up").transform.position) {
+			Main.startTimeRound = false;
+		}
+
+		Vector3 CarRot = new Vector3 (Car.transform.localEulerAngles.x, Car.transform.localEulerAngles.y, Car.transform.localEulerAngles.z);
+		if (CarRot.z < 300 && CarRot.z > 60) {
+
+				Car.GetComponent<Rigidbody>().velocity = Vector3.zero;
+
+				Car.transform.position = new Vector3 (Main.LastSavePos.x, Main.LastSavePos.y, Main.LastSavePos.z);
+				Car.transform.localEulerAngles = Main.LastSaveRot;
+
+				if ((Main.mode == 1) || (Main.mode == 3)) {
+					GameObject.Find ("MAIN(~)").GetComponent<Main>().ConnectTrailer ();
+				}
+		}
+	}
+
+	void Update () {
+		Vector3 CarRot = new Vector3 (Car.transform.localEulerAngles.x, Car.transform.localEulerAngles.y, Car.transform.localEulerAngles.z);
+		if (CarRot.z < 300 && CarRot.z > 60) {
+			one = true;
+			ButtonForResseting.SetActive (true);
+		}
+		else if(one)
+		{
+			one = false;
+			ButtonForResseting.SetActive (false);
+		}
+
+	}
+}
