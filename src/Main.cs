@@ -215,11 +215,13 @@ public class Main : MonoBehaviour
 
         int BodyId = PlayerPrefs.GetInt("BodyId");
         // Tuning parts "tuning1".."tuning5" above BodyId are removed, e.g. BodyId 3 keeps
-        // tuning1..3.
+        // tuning1..3. They are deactivated first, like the cars, so the bonus Find calls below
+        // don't see them.
         for (int j = 1; j <= 5; j++)
         {
-            if (BodyId < j)
-            { Destroy(GameObject.Find("tuning" + j)); }
+            GameObject tuning = GameObject.Find("tuning" + j);
+            if (BodyId < j && tuning)
+            { tuning.SetActive(false); Destroy(tuning); }
         }
 
         // GAZ66 keeps "kuzov" only for BodyId 0, 1 or 5. Its tuning parts below BodyId are also
@@ -377,8 +379,8 @@ public class Main : MonoBehaviour
     }
 
     /// <summary>
-    /// Expects "plus" or "minus". dplus is flipped on every call, even for a repeated press or an
-    /// unknown action, so the flag can drift away from the real drivetrain state.
+    /// Expects "plus" or "minus". dplus changes only with the drivetrain, so a repeated press or an
+    /// unknown action leaves both as they are.
     /// </summary>
     public void DPlusMinus(string action)
     {
@@ -393,6 +395,7 @@ public class Main : MonoBehaviour
                     drivetrain.gearRatios[2] = gearRatioDefault;
                     drivetrain.maxPower = maxPower;
                     drivetrain.maxTorque = maxTorque;
+                    dplus = true;
                 }
                 break;
             case "minus":
@@ -411,10 +414,10 @@ public class Main : MonoBehaviour
                     // this mode is on.
                     drivetrain.maxPower = maxPower*2;
                     drivetrain.maxTorque = maxTorque*2;
+                    dplus = false;
                 }
                 break;
         }
-        dplus = !dplus;
     }
 
     /// <summary>
@@ -723,7 +726,7 @@ public class Main : MonoBehaviour
         SpeedoText.text = "" + Mathf.Round(digitalSpeedoVelo * 1.5f) + " km/h";
 
         // In trailer modes, if the joint stays missing for over 3 s the round fails. The timer is
-        // not cleared when the joint comes back.
+        // cleared once the joint is back.
         if (CharJoint == null)
         {
             if (mode == 1 || mode == 3)
@@ -735,6 +738,10 @@ public class Main : MonoBehaviour
                     timeJoint = 0;
                 }
             }
+        }
+        else
+        {
+            timeJoint = 0;
         }
 
         // Racetime counts only while startTimeRound is set and is reset to zero otherwise.

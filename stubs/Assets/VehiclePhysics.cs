@@ -48,8 +48,8 @@ public class Axles : MonoBehaviour {
 	}
 }
 
-/// <summary>Takes the driver's inputs each frame: Control's buttons in layouts 0 and 1, the
-/// accelerometer's tilt in layout 2.</summary>
+/// <summary>Takes the driver's inputs each frame: Control's buttons (and Main's handbrake that
+/// stays on) in layouts 0 and 1, the accelerometer's tilt in layout 2.</summary>
 public class AxisCarController : MonoBehaviour {
 	public static int cotrol;
 	public float throttle, brake, handbrake, steering;
@@ -61,7 +61,7 @@ public class AxisCarController : MonoBehaviour {
 		}
 		throttle = Control.w ? Control.throttleInput : 0;
 		brake = Control.s ? Control.brakeInput : 0;
-		handbrake = Control.space ? Control.handbrakeInput : 0;
+		handbrake = Control.space ? Control.handbrakeInput : Main.handbrake ? 1 : 0;
 		steering = Control.steerInput;
 	}
 }
