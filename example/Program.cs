@@ -128,7 +128,7 @@ public static class Program
 			else if (b) { Console.WriteLine("  [" + b.name + "]" + (b.image.sprite ? " " + b.image.sprite.name : "")); }
 			else if (i && !c.GetComponent<Button>() && (i.sprite || i.fillAmount < 1)) { Console.WriteLine("  " + i.name + ": " + (i.sprite ? i.sprite.name : "fill " + i.fillAmount.ToString("0.##"))); }
 			else if (c is Slider) { Console.WriteLine("  " + c.name + " = " + ((Slider)c).value); }
-			else if (c is Transform && (c.name.EndsWith("Page") || c.name.EndsWith("Window"))) { Console.WriteLine("  <" + c.name + ">"); }
+			else if (c is Transform && (c.name.EndsWith("Page") || c.name.EndsWith("Window") || c.name.StartsWith("StarImage"))) { Console.WriteLine("  <" + c.name + ">"); }
 		}
 	}
 }

@@ -120,7 +120,7 @@ public static class Scenes
 		m.EndRoundWindow = Obj("EndRoundWindow", canvas, false);
 		string[] end = { "EndTitle", "EndTime", "EndScore", "EndGarage", "EndLastCheckpoint", "EndMenu", "EndRestart" };
 		m.EndRoundText = Array.ConvertAll(end, n => Txt(n, m.EndRoundWindow));
-		m.EndRoundStarImage = Array.ConvertAll(new[] { "Star1", "Star2", "Star3" }, n => Obj(n, m.EndRoundWindow, false));
+		m.EndRoundStarImage = Array.ConvertAll(new[] { "StarImage1", "StarImage2", "StarImage3" }, n => Obj(n, m.EndRoundWindow, false));
 		m.ResetButton = Btn("ResetButton", m.EndRoundWindow).gameObject;
 		m.RestartButton = Btn("RestartButton", m.EndRoundWindow).gameObject;
 		Texts(m, canvas, "SpeedoText", "RaceTimeText");

@@ -99,7 +99,7 @@ public class MenuTests
 		foreach (string page in new[] { "settings", "invite", "donate", "mainmenu" })
 		{
 			Play.Run("call MainMenu.OpenPage " + page);
-			Assert.Single(Host.Active().Where(c => c.name.EndsWith("Page") && c is Transform));
+			Assert.Single(Host.Active(), c => c.name.EndsWith("Page") && c is Transform);
 		}
 		Assert.Contains("[url] https://store.example/app", Play.Run("call MainMenu.OpenPage market"));
 		Assert.NotNull(Play.Find("MainMenuPage"));

@@ -23,19 +23,26 @@ public static class GameServer
 		while (true)
 		{
 			using (TcpClient client = listener.AcceptTcpClient())
-			using (NetworkStream stream = client.GetStream())
 			{
-				StreamReader reader = new StreamReader(stream);
-				string[] request = (reader.ReadLine() ?? "").Split(' ');
-				while (!string.IsNullOrEmpty(reader.ReadLine())) { }
-				string answer = request.Length > 1 ? Answer(new Uri(new Uri("http://server/"), request[1]), info) : "";
-				Console.WriteLine((request.Length > 1 ? request[1] : "?") + " -> " + answer);
-				byte[] body = Encoding.UTF8.GetBytes(answer);
-				byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: text/plain; charset=utf-8\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
-				stream.Write(head, 0, head.Length);
-				stream.Write(body, 0, body.Length);
+				try { Serve(client.GetStream(), info); }
+				catch (IOException) { }
 			}
 		}
+	}
+
+	/// <summary>Reads one GET (its target may be a whole URL, as a proxy gets it) and answers it.</summary>
+	static void Serve(NetworkStream stream, string info)
+	{
+		StreamReader reader = new StreamReader(stream);
+		string[] request = (reader.ReadLine() ?? "").Split(' ');
+		while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+		if (request.Length < 2) { return; }
+		string answer = Answer(new Uri(new Uri("http://server/"), request[1]), info);
+		Console.WriteLine(request[1] + " -> " + answer);
+		byte[] body = Encoding.UTF8.GetBytes(answer);
+		byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: text/plain; charset=utf-8\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
+		stream.Write(head, 0, head.Length);
+		stream.Write(body, 0, body.Length);
 	}
 
 	static string Answer(Uri url, string info)
