@@ -95,10 +95,16 @@ public static class Program
 		return found;
 	}
 
-	/// <summary>set Type.member value…, get Type.member: the physics' own values.</summary>
+	/// <summary>set Type.member value…, get Type.member: the physics' own values; get object: where it is.</summary>
 	static void Member(string[] w)
 	{
 		string[] target = w[1].Split('.');
+		if (target.Length == 1)
+		{
+			Transform t = GameObject.Find(w[1]).transform;
+			Console.WriteLine(w[1] + " at " + t.position + ", turned " + t.localEulerAngles);
+			return;
+		}
 		Component c = Script(target[0]);
 		if (!c) { return; }
 		FieldInfo f = c.GetType().GetField(target[1]);
