@@ -52,10 +52,10 @@ public class Gryaz : MonoBehaviour {
 			if(value <= 0.44f && value > 0){
 				Main.Car.GetComponent<Drivetrain>().maxPowerRPM = 800;
 				Main.Car.GetComponent<Drivetrain>().maxTorqueRPM = 400;
-			}else if(value >= 0.21f && value < 0.001f){
+			}else if(value >= -0.21f && value < 0.001f){
 				Main.Car.GetComponent<Drivetrain>().maxPowerRPM = 700;
 				Main.Car.GetComponent<Drivetrain>().maxTorqueRPM = 300;
-			}else if(value >= 0.001f && value < -0.7f){
+			}else if(value > -0.7f && value < -0.21f){
 				Main.Car.GetComponent<Drivetrain>().maxPowerRPM = 500;
 				Main.Car.GetComponent<Drivetrain>().maxTorqueRPM = 200;
 			}else if(value <= -0.7f){

@@ -21,7 +21,8 @@ public class InviteFriends : MonoBehaviour {
 	}
 
 	public void SendFriendCode () {
-		AndroidJavaObject telephonyManager = new AndroidJavaObject("android.telephony.TelephonyManager");
+		AndroidJavaObject activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject telephonyManager = activity.Call<AndroidJavaObject>("getSystemService", "phone");
 		IMEI = telephonyManager.Call<string>("getDeviceId");
 		www_friendcode = new WWW(url_server + "/Invite?imei=" + WWW.EscapeURL(IMEI ?? "") + "&friend_code=" + WWW.EscapeURL(FriendCodeText.text ?? ""));
 		InviteFriendCodeSend = true;
@@ -36,7 +37,8 @@ public class InviteFriends : MonoBehaviour {
 		GooglePing = new Ping("203.0.113.76");
 
 		try{
-			AndroidJavaObject telephonyManager = new AndroidJavaObject("android.telephony.TelephonyManager");
+			AndroidJavaObject activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+			AndroidJavaObject telephonyManager = activity.Call<AndroidJavaObject>("getSystemService", "phone");
 			IMEI = telephonyManager.Call<string>("getDeviceId");
 			IMEIBool = true;
 		}catch(System.Exception){

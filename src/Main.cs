@@ -304,14 +304,15 @@ public class Main : MonoBehaviour
     }
 
     /// <summary>
-    /// Called again on each reset. It snaps the trailer to the "pricep" marker and adds a fresh
-    /// CharacterJoint to the car.
+    /// Called again on each reset. It snaps the trailer to the "pricep" marker and gives the car a
+    /// fresh CharacterJoint in place of one still holding it.
     /// </summary>
     public void ConnectTrailer()
     {
         RessetingTrailer.endround = false;
         GameObject.FindWithTag("Trailer").transform.position = GameObject.Find("pricep").transform.position;
         GameObject.FindWithTag("Trailer").transform.rotation = GameObject.Find("pricep").transform.rotation;
+        if (CharJoint != null) { Destroy(CharJoint); }
         CharJoint = Cars[CarId].AddComponent<CharacterJoint>();
         CharJoint.anchor = GameObject.Find("tow_ConnectionPoint").transform.localPosition;
 
@@ -684,9 +685,9 @@ public class Main : MonoBehaviour
                 {Pause();}
 
                 Time.timeScale = 1;
-                // Respawning at the start position restarts the timer, which Update then holds at
-                // zero.
-                if(LastSavePos == GameObject.Find("start-up").transform.position)
+                // Respawning at the start position of the mode restarts the timer, which Update
+                // then holds at zero.
+                if(LastSavePos == GameObject.Find(mode < 3 ? "start-up" : "start-down").transform.position)
                 {startTimeRound = false;}
                 Cars[CarId].GetComponent<Rigidbody>().velocity = Vector3.zero;
                 Cars[CarId].transform.position = new Vector3(LastSavePos.x, LastSavePos.y, LastSavePos.z);

@@ -99,10 +99,10 @@ public class MainMenu : MonoBehaviour
 		}
 		switch (curr_amount_id) {
 		case 0:
-			check_value = (int)Mathf.Round ((Awards [curr_map_id] / 100) * 50);
+			check_value = (int)Mathf.Round ((Awards [curr_map_id] / 100f) * 50);
 			break;
 		case 1:
-			check_value = (int)Mathf.Round ((Awards [curr_map_id] / 100) * 5);
+			check_value = (int)Mathf.Round ((Awards [curr_map_id] / 100f) * 5);
 			break;
 		case 2:
 			check_value = 0;
@@ -132,13 +132,13 @@ public class MainMenu : MonoBehaviour
 			mode_value = 0;
 			break;
 		case 1:
-			mode_value = (int)Mathf.Round ((Awards [curr_map_id] / 100) * 65);
+			mode_value = (int)Mathf.Round ((Awards [curr_map_id] / 100f) * 65);
 			break;
 		case 2:
 			mode_value = 0;
 			break;
 		case 3:
-			mode_value = (int)Mathf.Round ((Awards [curr_map_id] / 100) * 65);
+			mode_value = (int)Mathf.Round ((Awards [curr_map_id] / 100f) * 65);
 			break;
 		case 4:
 			mode_value = 0;
@@ -295,7 +295,8 @@ public class MainMenu : MonoBehaviour
 
 
 			try {
-				AndroidJavaObject phoneTelephonyManager = new AndroidJavaObject ("android.telephony.TelephonyManager");
+				AndroidJavaObject activity = new AndroidJavaClass ("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject> ("currentActivity");
+				AndroidJavaObject phoneTelephonyManager = activity.Call<AndroidJavaObject> ("getSystemService", "phone");
 				string UNIQUE_DEVICE_ID = phoneTelephonyManager.Call<string> ("getDeviceId");
 
 				if ((UNIQUE_DEVICE_ID == "000000000000001")
@@ -504,6 +505,7 @@ public class MainMenu : MonoBehaviour
 		QualityTexture.value = 5;
 		AmountDecor.value = 3;
 		PlayerPrefs.SetInt ("sound", 1);
+		AudioListener.pause = false;
 		SoundButton.image.sprite = SoundSprite[1];
 
 		if(Application.systemLanguage.ToString()== "Russian"){

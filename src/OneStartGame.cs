@@ -17,7 +17,8 @@ public class OneStartGame : MonoBehaviour
 
 		try
 		{
-						AndroidJavaObject phoneTelephonyManager = new AndroidJavaObject ("android.telephony.TelephonyManager");
+						AndroidJavaObject activity = new AndroidJavaClass ("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject> ("currentActivity");
+						AndroidJavaObject phoneTelephonyManager = activity.Call<AndroidJavaObject> ("getSystemService", "phone");
 						string UNIQUE_DEVICE_ID = phoneTelephonyManager.Call<string> ("getDeviceId");
 
 			            if ((UNIQUE_DEVICE_ID == "000000000000003")

@@ -13,7 +13,7 @@ public class RessetingRotation : MonoBehaviour {
 
 	public void Resetting()
 	{
-		if (Main.LastSavePos == GameObject.Find ("start-up").transform.position) {
+		if (Main.LastSavePos == GameObject.Find (Main.mode < 3 ? "start-up" : "start-down").transform.position) {
 			Main.startTimeRound = false;
 		}
 

@@ -39,7 +39,7 @@ public class NetworkTests
 
 	static string Device()
 	{
-		return new AndroidJavaObject("android.telephony.TelephonyManager").Call<string>("getDeviceId");
+		return new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call<AndroidJavaObject>("getSystemService", "phone").Call<string>("getDeviceId");
 	}
 
 	[Fact]

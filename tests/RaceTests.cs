@@ -219,6 +219,7 @@ public class RaceTests
 		Assert.True(Play.Find("NIVA").transform.position == Play.Find("start-up").transform.position);
 		Assert.False(Main.startTimeRound);
 		Assert.True(Play.Find("Trailer").transform.position == Play.Find("pricep").transform.position);
+		Assert.Equal(1, Play.Find("NIVA").components.OfType<CharacterJoint>().Count(j => j != null));
 	}
 
 	[Fact]
@@ -322,6 +323,11 @@ public class RaceTests
 		Play.Run("set Drivetrain.rpm 1000", "move NIVA 0 1 150", "enter Mud", "frames 2");
 		Assert.False(Play.Get<ParticleSystem>("SprayFL").enableEmission);
 		Assert.Equal(5000, drive.maxPowerRPM);
+		Play.Run("move NIVA 0 0.2 150", "frames 1");
+		Assert.Equal(700, drive.maxPowerRPM);
+		Assert.Equal(300, drive.maxTorqueRPM);
+		Play.Run("move NIVA 0 -0.2 150", "frames 1");
+		Assert.Equal(500, drive.maxPowerRPM);
 		Play.Run("move NIVA 0 -0.7 150", "frames 1");
 		Assert.Equal(400, drive.maxPowerRPM);
 		Assert.Equal(200, drive.maxTorqueRPM);

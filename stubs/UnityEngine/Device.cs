@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's network classes (WWW, Ping) and for the Android device behind
-// AndroidJavaObject. Nothing leaves this machine: WWW sends only through an http_proxy on this
-// machine, and Ping only to the address that PING_ADDRESS names in place of the one in the code.
+// AndroidJavaObject and AndroidJavaClass. Nothing leaves this machine: WWW sends only through an
+// http_proxy on this machine, and Ping only to the address that PING_ADDRESS names in place of the
+// one in the code.
 using System;
 using System.IO;
 using System.Net;
@@ -85,19 +86,43 @@ namespace UnityEngine
 
 	/// <summary>The device: its TelephonyManager gives an id made from this machine's id; any other
 	/// class or method throws, as off a device.</summary>
+	/// <summary>Java objects of the device: the activity and its TelephonyManager, which, as on a
+	/// device, only getSystemService hands out.</summary>
 	public class AndroidJavaObject
 	{
+		internal string className;
+
+		internal AndroidJavaObject() { }
+
 		public AndroidJavaObject(string className, params object[] args)
 		{
-			if (className != "android.telephony.TelephonyManager") { throw new Exception("java.lang.ClassNotFoundException: " + className); }
+			throw new Exception("java.lang.NoSuchMethodError: no public constructor of " + className);
 		}
 
 		public T Call<T>(string method, params object[] args)
 		{
-			if (method != "getDeviceId") { throw new Exception("java.lang.NoSuchMethodError: " + method); }
+			if (className == "android.app.Activity" && method == "getSystemService" && "phone".Equals(args[0]))
+			{
+				return (T)(object)new AndroidJavaObject { className = "android.telephony.TelephonyManager" };
+			}
+			if (className != "android.telephony.TelephonyManager" || method != "getDeviceId") { throw new Exception("java.lang.NoSuchMethodError: " + method); }
 			byte[] hash = SHA256.HashData(Encoding.ASCII.GetBytes(File.ReadAllText("/etc/machine-id").Trim()));
 			ulong id = BitConverter.ToUInt64(hash, 0) % 900000000000000UL + 100000000000000UL;
 			return (T)(object)id.ToString();
+		}
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className)
+		{
+			if (className != "com.unity3d.player.UnityPlayer") { throw new Exception("java.lang.ClassNotFoundException: " + className); }
+		}
+
+		public T GetStatic<T>(string field)
+		{
+			if (field != "currentActivity") { throw new Exception("java.lang.NoSuchFieldError: " + field); }
+			return (T)(object)new AndroidJavaObject { className = "android.app.Activity" };
 		}
 	}
 }
