@@ -84,10 +84,9 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>The device: its TelephonyManager gives an id made from this machine's id; any other
-	/// class or method throws, as off a device.</summary>
 	/// <summary>Java objects of the device: the activity and its TelephonyManager, which, as on a
-	/// device, only getSystemService hands out.</summary>
+	/// device, only getSystemService hands out; its id is made from this machine's id. Any other
+	/// class or method throws.</summary>
 	public class AndroidJavaObject
 	{
 		internal string className;
