@@ -348,6 +348,9 @@ public class RaceTests
 		Assert.All(starts, s => Assert.InRange(s, 0, 399));
 		typeof(Weather).GetField("StartRain", own).SetValue(weather, new float[] { 1 });
 		typeof(Weather).GetField("DurationRain", own).SetValue(weather, new float[] { 2 });
+		typeof(Weather).GetField("RainId", own).SetValue(weather, -1);
+		typeof(Weather).GetField("timer", own).SetValue(weather, 0f);
+		typeof(Weather).GetField("timerDuration", own).SetValue(weather, 0f);
 		EllipsoidParticleEmitter rain = Play.Get<EllipsoidParticleEmitter>();
 		Play.Run("frames 20");
 		Assert.False(rain.emit);
