@@ -22,9 +22,9 @@ public class Checkpoints : MonoBehaviour {
 
 
 				if(Main.mode == 1 || Main.mode == 2){ 
-					NextCheckpoint = GameObject.Find("check" + (int.Parse(string.Empty + this.gameObject.name.Substring(5))+1));
+					NextCheckpoint = GameObject.Find("check" + (int.Parse(this.gameObject.name.Substring(5))+1));
 				}else if(Main.mode == 3 || Main.mode == 4){
-					NextCheckpoint = GameObject.Find("check" + (int.Parse(string.Empty + this.gameObject.name.Substring(5))-1));
+					NextCheckpoint = GameObject.Find("check" + (int.Parse(this.gameObject.name.Substring(5))-1));
 				}
 
 			if(NextCheckpoint){

@@ -179,7 +179,7 @@ public class Main : MonoBehaviour
         // leave the body as it is.
         if (HeightId <= 5)
         {
-            float h = 0; h = (HeightId) * 0.03f; 
+            float h = HeightId * 0.03f;
             GameObject.Find("body").transform.position = new Vector3(GameObject.Find("body").transform.position.x, GameObject.Find("body").transform.position.y + h, GameObject.Find("body").transform.position.z);        
         }
 
@@ -596,13 +596,10 @@ public class Main : MonoBehaviour
         Time.timeScale = 0;
         RaceTimeText.gameObject.SetActive(false);
         float time = Racetime;
-        int hours = 0, minutes = 0, seconds = 0;
-        string millis = "0";
-        // Example: 3725.4 s gives 1 h, 2 min, 5 s; the fraction 0.4 goes to millis.
-        hours = (int)(time / 3600);
-        minutes = (int)((time - hours * 3600) / 60);
-        seconds = (int)(time - hours * 3600 - minutes * 60);
-        millis = "" + (time - hours * 3600 - minutes * 60 - seconds);
+        // Example: 3725.4 s gives 1 h, 2 min, 5 s; the fraction 0.4 is not shown.
+        int hours = (int)(time / 3600);
+        int minutes = (int)((time - hours * 3600) / 60);
+        int seconds = (int)(time - hours * 3600 - minutes * 60);
 
         EndRoundWindow.SetActive(true);
         EndRoundText[0].text = "" + text;
@@ -626,7 +623,6 @@ public class Main : MonoBehaviour
         int hours = (int)(time / 3600);
         int minutes = (int)((time - hours * 3600) / 60);
         int seconds = (int)(time - hours * 3600 - minutes * 60);
-        string millis = "" + (time - hours * 3600 - minutes * 60 - seconds);
         
         // Best time per scene, stored in whole seconds; it is overwritten only by a smaller value.
         if (!PlayerPrefs.HasKey("RaceTime" + Application.loadedLevelName))
@@ -690,7 +686,7 @@ public class Main : MonoBehaviour
                 if(LastSavePos == GameObject.Find(mode < 3 ? "start-up" : "start-down").transform.position)
                 {startTimeRound = false;}
                 Cars[CarId].GetComponent<Rigidbody>().velocity = Vector3.zero;
-                Cars[CarId].transform.position = new Vector3(LastSavePos.x, LastSavePos.y, LastSavePos.z);
+                Cars[CarId].transform.position = LastSavePos;
                 Cars[CarId].transform.localEulerAngles = LastSaveRot;
                 if (mode == 1 || mode == 3)
                 { GameObject.Find("MAIN(~)").GetComponent<Main>().ConnectTrailer(); }
@@ -749,12 +745,9 @@ public class Main : MonoBehaviour
         if(startTimeRound == true)
         {
             Racetime += Time.deltaTime;
-            int hours = 0, minutes = 0, seconds = 0;
-            string millis = "0";
-            hours = (int)(Racetime / 3600);
-            minutes = (int)((Racetime - hours * 3600) / 60);
-            seconds = (int)(Racetime - hours * 3600 - minutes * 60);
-            millis = "" + (Racetime - hours * 3600 - minutes * 60 - seconds);
+            int hours = (int)(Racetime / 3600);
+            int minutes = (int)((Racetime - hours * 3600) / 60);
+            int seconds = (int)(Racetime - hours * 3600 - minutes * 60);
 
             RaceTimeText.text = "" + hours + ":" + minutes + ":" + seconds;
         }

@@ -191,17 +191,10 @@ public class MainMenu : MonoBehaviour
 		AmountCheck.text = "" + amount_checks [curr_amount_id];
 
 		if (PlayerPrefs.HasKey ("RaceTime" + curr_map_id)) {
-			float Hour = PlayerPrefs.GetInt ("RaceTime" + curr_map_id);
-			int HoursInt = 0;
-			int MinutesInt = 0;
-
-			int SecondsInt = 0;
-			string SecondsString = "0";
-			HoursInt = (int)(Hour / 3600f);
-			MinutesInt = (int)((Hour - (HoursInt * 3600)) / 60f);
-
-			SecondsInt = (int)(Hour - (HoursInt * 3600) - (MinutesInt * 60));
-			SecondsString = "" + (Hour - (HoursInt * 3600) - (MinutesInt * 60) - SecondsInt);
+			float RaceTime = PlayerPrefs.GetInt ("RaceTime" + curr_map_id);
+			int HoursInt = (int)(RaceTime / 3600f);
+			int MinutesInt = (int)((RaceTime - (HoursInt * 3600)) / 60f);
+			int SecondsInt = (int)(RaceTime - (HoursInt * 3600) - (MinutesInt * 60));
 			BestTime.text = "" + HoursInt + ":" + MinutesInt + ":" + SecondsInt;
 		} else {
 			BestTime.text = "00:00:00";
@@ -357,8 +350,8 @@ public class MainMenu : MonoBehaviour
 
 		ChangeMap ("null");
 		LangText ();
-		QualityTexture.value = (float)PlayerPrefs.GetInt ("QualityTexture");
-		AmountDecor.value = (float)PlayerPrefs.GetInt ("AmountDecor");
+		QualityTexture.value = PlayerPrefs.GetInt ("QualityTexture");
+		AmountDecor.value = PlayerPrefs.GetInt ("AmountDecor");
 
 		if(PlayerPrefs.GetInt("sound") == 1){
 				SoundButton.image.sprite = SoundSprite[1];

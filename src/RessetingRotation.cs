@@ -17,12 +17,12 @@ public class RessetingRotation : MonoBehaviour {
 			Main.startTimeRound = false;
 		}
 
-		Vector3 CarRot = new Vector3 (Car.transform.localEulerAngles.x, Car.transform.localEulerAngles.y, Car.transform.localEulerAngles.z);
+		Vector3 CarRot = Car.transform.localEulerAngles;
 		if (CarRot.z < 300 && CarRot.z > 60) {
 
 				Car.GetComponent<Rigidbody>().velocity = Vector3.zero;
 
-				Car.transform.position = new Vector3 (Main.LastSavePos.x, Main.LastSavePos.y, Main.LastSavePos.z);
+				Car.transform.position = Main.LastSavePos;
 				Car.transform.localEulerAngles = Main.LastSaveRot;
 
 				if ((Main.mode == 1) || (Main.mode == 3)) {
@@ -32,7 +32,7 @@ public class RessetingRotation : MonoBehaviour {
 	}
 
 	void Update () {
-		Vector3 CarRot = new Vector3 (Car.transform.localEulerAngles.x, Car.transform.localEulerAngles.y, Car.transform.localEulerAngles.z);
+		Vector3 CarRot = Car.transform.localEulerAngles;
 		if (CarRot.z < 300 && CarRot.z > 60) {
 			one = true;
 			ButtonForResseting.SetActive (true);

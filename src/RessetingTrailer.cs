@@ -12,7 +12,7 @@ public class RessetingTrailer : MonoBehaviour {
 
 	void Update () {
 		if (!endround) {
-			Vector3 TrailerRot = new Vector3 (transform.localEulerAngles.x, transform.localEulerAngles.y, transform.localEulerAngles.z);
+			Vector3 TrailerRot = transform.localEulerAngles;
 			if (TrailerRot.z < 225 && TrailerRot.z > 145) {
 				timer += Time.deltaTime;
 				if (timer >= 2) {
